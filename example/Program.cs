@@ -1,4 +1,4 @@
-// The start: plays Unity's part, builds the game's scene in code and runs its frames on lines typed on standard input.
+// The start: builds the game's scene and runs its frames on lines typed on standard input.
 using System;
 using UnityEngine;
 

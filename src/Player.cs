@@ -13,7 +13,6 @@ public class Player : MonoBehaviour
     [SerializeField]
     private PlayerState _state;
 
-    // The player's input actions
     private PlayerInputs _inputs;
 
     private PlayerEfxs _efxs;

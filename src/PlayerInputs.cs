@@ -15,7 +15,6 @@ public class PlayerInputs
         Player.Disable();
     }
 
-    // The "Player" action map
     public class PlayerActions
     {
         public InputAction Movement { get; } = new InputAction();

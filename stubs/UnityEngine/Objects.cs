@@ -15,7 +15,6 @@ public class Object
 
     public static void DontDestroyOnLoad(Object target) { }
 
-    // false once the object is destroyed, as in Unity
     public static implicit operator bool(Object obj) =>
         obj != null && !(obj is Component component ? component.gameObject : obj).destroyed;
 }
