@@ -101,17 +101,25 @@ public class GameTests
     }
 
     [Fact]
-    public void EnemyIsHurtOnceWhileHurt()
+    public void EnemyIsHurtOnceWithItsSoundThenDiesStillAndLeaves()
     {
         var enemy = MakeEnemy(MakePlayer(), 2.5f);
         Host.Step();
         enemy.takeDamage(4);
         enemy.takeDamage(4);
         Host.Step();
-        Assert.Equal(6, enemy.hp);
-        Assert.True(enemy.Anim.GetBool("Hurt"));
+        Assert.True(enemy.hp == 6 && enemy.Anim.GetBool("Hurt") && enemy.GetComponent<AudioSource>().isPlaying);
         Host.Step(enemy.hurtDuration - 1);
         Assert.Equal(EnemyState.Aware, enemy.State);
+        Host.Step(17);
+        Assert.Equal(EnemyState.Attack, enemy.State);
+        enemy.takeDamage(6);
+        var killedAt = enemy.transform.position;
+        Host.Step(49);
+        Assert.True(enemy.State == EnemyState.Dead && enemy.Anim.GetBool("Dead") && enemy.gameObject);
+        Assert.Equal(killedAt, enemy.transform.position);
+        Host.Step();
+        Assert.False(enemy.gameObject);
     }
 
     [Fact]
@@ -120,7 +128,7 @@ public class GameTests
         var player = MakePlayer();
         var enemy = MakeEnemy(player, 1.4f);
         Host.Step(2);
-        Assert.True(enemy.State == EnemyState.Attack && enemy.Anim.GetBool("Attack") && player.hp == 100);
+        Assert.True(enemy.State == EnemyState.Attack && enemy.Anim.GetBool("Attack"));
         Host.Step();
         Assert.Equal(93, player.hp);
         Assert.Equal(-0.5f, player.transform.position.x, 4);

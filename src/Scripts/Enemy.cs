@@ -63,14 +63,17 @@ public class Enemy : MonoBehaviour
 
     public void takeDamage(float amount)
     {
-        if (_state == EnemyState.Hurt) return;
+        if (_state == EnemyState.Hurt || _state == EnemyState.Dead) return;
 
         hp = hp - amount;
+        _audioSource.clip = _HitAudio;
+        _audioSource.Play();
 
         if (hp <= 0)
         {
             hp = 0;
             enemyDead();
+            return;
         }
         _state = EnemyState.Hurt;
         StartCoroutine(canTakeDamageAgain());
@@ -88,6 +91,7 @@ public class Enemy : MonoBehaviour
 
     void enemyDead()
     {
+        _state = EnemyState.Dead;
         StartCoroutine(deadAnimation());
     }
 
@@ -167,7 +171,7 @@ public class Enemy : MonoBehaviour
     // Set the enemy state
     void setState()
     {
-        if (_state != EnemyState.Hurt)
+        if (_state != EnemyState.Hurt && _state != EnemyState.Dead)
         {
             float distance = Vector2.Distance(transform.position, _player.transform.position);
             if (((_playerController.State == PlayerState.Run &&

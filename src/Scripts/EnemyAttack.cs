@@ -87,7 +87,8 @@ public class EnemyAttack : MonoBehaviour
             if (_attackCounter - 1 >= duration.endLagFrame)
             {
                 _attackCounter = -1;
-                _enemy.State = EnemyState.Aware;
+                if (_enemy.State != EnemyState.Dead)
+                    _enemy.State = EnemyState.Aware;
             }
             if (_attackCounter - 1 > duration.endLagFrame)
             {
