@@ -127,8 +127,9 @@ public static class Host
     private static void Contact(Collider2D a, Collider2D b, string phase)
     {
         bool trigger = a.isTrigger || b.isTrigger;
-        a.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase + "2D", trigger ? b : new Collision2D(b.gameObject));
-        b.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase + "2D", trigger ? a : new Collision2D(a.gameObject));
+        foreach (var (self, other) in new[] { (a, b), (b, a) })
+            self.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase + "2D",
+                    trigger ? other : new Collision2D(other.gameObject));
     }
 }
 
