@@ -34,17 +34,20 @@ enemyAttack.damage = 10;
 
 var hud = Host.Place("Hud", 0, 10).AddComponent<LoreHudCarro>();
 var hudAnimator = Host.Place("HudArt", 0, 10, parent: hud.transform).AddComponent<Animator>();
-Host.SetField(Host.Place("Car", -20, -10, 0.5f).AddComponent<Carro>(), "_hudCarro", hud);
-Host.Find("Car").AddComponent<Rigidbody2D>();
+var car = Host.Place("Car", -20, -10, 0.5f);
+Host.SetField(car.AddComponent<Carro>(), "_hudCarro", hud);
+car.AddComponent<Rigidbody2D>();
 Host.Place("Limits", -17, -10, 0.5f, tag: "Limits");
 
-var handsSound = Host.Place("Hands", 8, 6).AddComponent<AudioSource>();
+var hands = Host.Place("Hands", 8, 6);
+var handsSound = hands.AddComponent<AudioSource>();
 handsSound.clip = new AudioClip { name = "hands creeping" };
 handsSound.Play();
-Host.SetField(Host.Find("Hands").AddComponent<HandsBoss>(), "_audioS", handsSound);
+Host.SetField(hands.AddComponent<HandsBoss>(), "_audioS", handsSound);
 
-var bushSprite = Host.Place("Bush", 0, -2, 1, true).AddComponent<SpriteRenderer>();
-var order = Host.Find("Bush").AddComponent<OrderInLayer>();
+var bush = Host.Place("Bush", 0, -2, 1, true);
+var bushSprite = bush.AddComponent<SpriteRenderer>();
+var order = bush.AddComponent<OrderInLayer>();
 Host.SetField(order, "_defaultOrder", 1);
 Host.SetField(order, "_OverColliderOrder", 3);
 
@@ -67,7 +70,7 @@ while (!Host.quit && (line = Console.ReadLine()) != null)
         else if (word == "run") player.Inputs.Player.Run.Hold(1f);
         else if (word == "attack") player.Inputs.Player.Attack.Press();
         else if (word == "esc") Input.PressKey(KeyCode.Escape);
-        else if (message.Length == 2 && Host.Find(message[0])) Host.Find(message[0]).SendMessage(message[1]);
+        else if (message.Length == 2 && Host.Find(message[0]) is { } target) target.SendMessage(message[1]);
         else Console.WriteLine($"Unknown, skipped: {word}");
     }
     player.Inputs.Player.Movement.Hold(movement);
